@@ -8,7 +8,8 @@ using SmartFoxClientAPI.Util;
 
 public class BackendController : MonoBehaviour
 {
-	private const string BACKEND_SEVICE_URL = "https://www.poker-backend.example/api/fst_poker/";
+	public static string BACKEND_SEVICE_URL = "https://www.poker-backend.example/api/fst_poker/";
+	public static string PING_URL = "https://www.google.com";
 	private static BackendController _instance = null;
 	
 	public static BackendController Instance
@@ -48,7 +49,7 @@ public class BackendController : MonoBehaviour
 	
 	public void IsConnectionOk()
 	{
-		WWW www = new WWW("https://www.google.com"); // ping google.com
+		WWW www = new WWW(PING_URL); // ping
 		StartCoroutine(checkConnection(www));
 	}// IsConnectionOk
 	

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AdminMessagePanel : MonoBehaviour
+{
+	public string Message;
+	public bool IsConnectionLost;
+}// class AdminMessagePanel

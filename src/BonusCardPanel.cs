@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class BonusCardPanel : MonoBehaviour
+{
+}// class BonusCardPanel

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FacebookConnectPanel : MonoBehaviour
+{
+	public string Message;
+}// class FacebookConnectPanel

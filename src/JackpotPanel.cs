@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class JackpotPanel : MonoBehaviour
+{
+	public JackpotWinnerData Data;
+}// class JackpotPanel

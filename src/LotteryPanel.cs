@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LotteryPanel : MonoBehaviour
+{
+	public LotteryData Data;
+}// class LotteryPanel

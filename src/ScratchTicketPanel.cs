@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ScratchTicketPanel : MonoBehaviour
+{
+	public double Prize;
+}// class ScratchTicketPanel

@@ -1,0 +1,6 @@
+using SmartFoxClientAPI;
+
+public static class SmartFox
+{
+	public static SmartFoxClient Connection;
+}// class SmartFox
