@@ -1,5 +1,6 @@
 // Stand-in for the game's HTTP backend (a game server, not rebuilt): on 127.0.0.1 it answers each request with the sample
 // file of its route, the first path segment, each {name} in it replaced by the request's value of that name; 404 without one.
+// The root answers empty, for the ping.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -52,7 +53,7 @@ public static class BackendServer
 			foreach (KeyValuePair<string, string> pair in values)
 				text = text.Replace("{" + pair.Key + "}", SecurityElement.Escape(pair.Value));
 		}
-		else
+		else if (path[0].Length > 0)
 		{
 			context.Response.StatusCode = 404;
 		}// if-else
