@@ -1,5 +1,4 @@
 using System.Collections;
-using SmartFoxClientAPI;
 using UnityEngine;
 using Xunit;
 
