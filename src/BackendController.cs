@@ -275,17 +275,11 @@ public class BackendController : MonoBehaviour
 	public delegate void OnModifyBuddyResponseDelegate(int result);
 	public event OnModifyBuddyResponseDelegate onModifyBuddyResponse;
 	
-	string _modifyingBuddyId = string.Empty;
-	string _modifyingBuddyAction = string.Empty;
-	
     public void SendMoifyBuddyRequest(string buddyId, string action)
     {
 	    string accessToken = FacebookController.Instance.GetAccessToken();
 		string userId = FacebookController.Instance.UserId;
 		string md5 = Utility.CreateMD5Hash(userId + accessToken + "YOUR_HASH_SALT");
-		
-		_modifyingBuddyId = buddyId;
-		_modifyingBuddyAction = action;
 		
         WWWForm form = new WWWForm();
         form.AddField("uid", userId);
@@ -298,11 +292,11 @@ public class BackendController : MonoBehaviour
 			             + "/format/xml";
         WWW www = new WWW(url, form);
 		
-		StartCoroutine(WaitForModifyBuddyResponsed(www));
+		StartCoroutine(WaitForModifyBuddyResponsed(www, buddyId, action));
     }// SendMoifyBuddyRequest
     
 	
-	private IEnumerator WaitForModifyBuddyResponsed(WWW www)
+	private IEnumerator WaitForModifyBuddyResponsed(WWW www, string buddyId, string action)
 	{
         yield return www;
 		
@@ -321,18 +315,18 @@ public class BackendController : MonoBehaviour
 				{
 					int result = int.Parse(XmlUtil.GetString(rootNode, "./buddyUpdate"));
 					
-					if (! string.IsNullOrEmpty(_modifyingBuddyId) && ! string.IsNullOrEmpty(_modifyingBuddyAction))
+					if (! string.IsNullOrEmpty(buddyId) && ! string.IsNullOrEmpty(action))
 					{
 						// update on delete
-						if (_modifyingBuddyAction == "delete")
+						if (action == "delete")
 						{
-							BuddyList.Instance.RemoveBuddy(_modifyingBuddyId);
+							BuddyList.Instance.RemoveBuddy(buddyId);
 							
 						}
 						// update on add
-						else if (_modifyingBuddyAction == "add")
+						else if (action == "add")
 						{
-							UserData user = UserList.Instance.GetUserData(_modifyingBuddyId);
+							UserData user = UserList.Instance.GetUserData(buddyId);
 							if(user != null)
 							{
 								BuddyData buddy = new BuddyData(user);
@@ -365,9 +359,6 @@ public class BackendController : MonoBehaviour
 		    	SFSEvent.onAdminMessage("Data request is failed!\n" + www.error);
 		    }
 		}// if-else
-		
-		_modifyingBuddyId = string.Empty;
-		_modifyingBuddyAction = string.Empty;
     }// WaitForModifyBuddyResponsed
     
     

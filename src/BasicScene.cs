@@ -66,7 +66,7 @@ public class BasicScene : MonoBehaviour
 #if UNITY_ANDROID
 		if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 OnClickBack();
                 return;

@@ -136,8 +136,8 @@ public class FacebookController : MonoBehaviourGUI
 				return;
 			}// if
 			
-			// parse user json and set set values
-			_userId = Json.decodeObject<FacebookMeResult>(result).id;
+			// set the user's values
+			_userId = result.id;
 			_firstName = result.first_name;
 			GameParams.Instance.SetPreference("user_fb_id", _userId);
 			GameParams.Instance.SetPreference("user_name", _firstName);

@@ -51,7 +51,7 @@ public class SceneTests
 	}// ClaimShowsTheScratchTicketOnlyWithADailyBonus
 	
 	[Fact]
-	public void EscapeOnAndroidGoesBackAlongTheNavigationPath()
+	public void EscapeOnAndroidGoesBackOneSceneAlongTheNavigationPath()
 	{
 		Helper.Scene();
 		GameParams.Instance.NavigationPath.Clear();
@@ -60,11 +60,17 @@ public class SceneTests
 		Application.platform = RuntimePlatform.OSXEditor;
 		Engine.RunFrame(0.02f);
 		Assert.Equal(2, GameParams.Instance.NavigationPath.Count);
+		Input.pressed.Clear();
+		Engine.RunFrame(0.02f);
 		Application.platform = RuntimePlatform.Android;
+		Input.pressed.Add(KeyCode.Escape);
 		Engine.RunFrame(0.02f);
 		Assert.Equal("Table", Application.loadedLevelName);
+		// the key still held in the next scene's frames goes back no further
+		Program.BuildScene();
+		Engine.RunFrame(0.02f);
 		Assert.Equal(new[] { "Lobby" }, GameParams.Instance.NavigationPath);
-	}// EscapeOnAndroidGoesBackAlongTheNavigationPath
+	}// EscapeOnAndroidGoesBackOneSceneAlongTheNavigationPath
 	
 	[Fact]
 	public void JackpotWinnerShowsTenSecondsAfterTheLastWin()

@@ -2,7 +2,6 @@
 // the account that signs in is the one the start or a test sets; with none, the login fails.
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 namespace Prime31
@@ -95,17 +94,6 @@ namespace Prime31
 				completionHandler("no open session", null);
 		}// getMe
 	}// class Facebook
-	
-	public static class Json
-	{
-		private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
-		
-		public static T decodeObject<T>(object obj)
-		{
-			string json = obj as string ?? JsonSerializer.Serialize(obj, obj.GetType(), options);
-			return JsonSerializer.Deserialize<T>(json, options);
-		}// decodeObject
-	}// class Json
 }
 
 public static class EtceteraAndroid

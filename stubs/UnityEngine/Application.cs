@@ -30,11 +30,13 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
 		
-		public static bool GetKey(KeyCode key)
+		// true only in the frame the key went down
+		public static bool GetKeyDown(KeyCode key)
 		{
-			return pressed.Contains(key);
-		}// GetKey
+			return pressed.Contains(key) && !held.Contains(key);
+		}// GetKeyDown
 	}// class Input
 	
 	public static class Debug
